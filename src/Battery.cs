@@ -193,6 +193,11 @@ public class Battery : MonoBehaviour
 		
 		if ( 0 == m_volts ) {
 			
+			// The six unlit slots are listed, so RechargeBattery can light them.
+			m_voltsGO.SetActive(true);
+			for (int i=1; i<=MAX_VOLTS; ++i )
+				m_listVolts.Add(m_voltsGO.transform.Find(i.ToString()).gameObject);
+			
 			FlashBatteryDead();
 		}
 		// Balloon

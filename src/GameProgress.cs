@@ -147,10 +147,10 @@ public class GameProgress : MonoBehaviour
 	void FirstRun () {
         Handheld.PlayFullScreenMovie ("video.mp4", Color.black, FullScreenMovieControlMode.Hidden);
 		
-		// Per the note in SetIAPNoAds, 1 means ads are shown, so a new install starts with ads.
-		PlayerPrefs.SetInt(KEY_IAP_NOADS, 1);
+		// 1 means bought (see SetIAPNoAds), so a new install starts with ads and no starter pack.
+		PlayerPrefs.SetInt(KEY_IAP_NOADS, 0);
 
-        PlayerPrefs.SetInt(KEY_IAP_STARTERPACK, 1);
+        PlayerPrefs.SetInt(KEY_IAP_STARTERPACK, 0);
         PlayerPrefs.SetInt(KEY_REVIEW_LATER, 1);
 		PlayerPrefs.SetInt(KEY_GPG_USER_CANCEL, 0);
 		
@@ -169,8 +169,8 @@ public class GameProgress : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Wipes all progress while keeping purchases, the review choice, the Google Play cancel flag
-	/// and the language. Every key read back afterwards must be written below, or it falls back to
+	/// Wipes all progress while keeping purchases, the review choice, the Google Play cancel flag,
+	/// the language and the id of the pending reminder, which the next run cancels. Every key read back afterwards must be written below, or it falls back to
 	/// PlayerPrefs' default.
 	/// </summary>
 	public void ResetGame() {
@@ -184,7 +184,11 @@ public class GameProgress : MonoBehaviour
 
 		int language = GetLanguage();
 
+		int notifID = PlayerPrefs.GetInt(KEY_NOTIF_ID_MISSING_CHARGE);
+
 		PlayerPrefs.DeleteAll();
+
+		PlayerPrefs.SetInt(KEY_NOTIF_ID_MISSING_CHARGE, notifID);
 
 		SetGPGUserCancel(gpgUserCancel);
 
@@ -669,7 +673,7 @@ public class GameProgress : MonoBehaviour
         return PlayerPrefs.GetInt(KEY_IAP_NOADS);
     }
     public void SetIAPNoAds(int status) {
-        // 1 for adds, 0 for no adds
+        // 1 when no-ads is bought, 0 while ads show
         PlayerPrefs.SetInt(KEY_IAP_NOADS, status);
     }
 

@@ -100,11 +100,15 @@ public class MementoManager : MonoBehaviour
 		for (int i = 1; i <= 10; i++) {
             mementoStatus = m_gameProgressScript.GetMementoStatus(i);
 
-			// Only status 2 swaps in the real picture; other states keep the icon set up in the
-			// scene.
+			// Status 2 swaps in the real picture and status 1 shows the coin to collect; status 0
+			// keeps the icon set up in the scene.
 			if (mementoStatus == 2)           //2: found
             {
                 ShowMementoActualIcon(i);
+            }
+            else if (mementoStatus == 1)      //1: to collect
+            {
+                ShowCoin(i);
             }
         }
     }
@@ -167,9 +171,16 @@ public class MementoManager : MonoBehaviour
     public void OnClickMementoIcon(int memento_num)
     {
         int mementoStatus = m_gameProgressScript.GetMementoStatus(memento_num);
-        // Status 0 ignores the tap; any status other than 2 also does nothing.
+        // Status 0 ignores the tap; status 1 is collected first and then shown as found.
         if (mementoStatus == 0)               //not active
             return;
+
+        if (mementoStatus == 1)               //to collect
+        {
+            HideCoin(memento_num);
+            m_gameProgressScript.SetMementoStatus(memento_num, 2);
+            mementoStatus = 2;
+        }
         
         if (mementoStatus == 2)               //found
         {

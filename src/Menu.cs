@@ -380,7 +380,7 @@ public class Menu : MonoBehaviour
 		m_animLocBottomPan.SetTrigger ("in");
 		SetLevelMarkerAndContentPosition ();
         m_bulbGUIFX_GO.SetActive(false);
-        m_bulbGUIFX_GO.SetActive(false);
+        m_GPGMain_GO.SetActive(false);
 
         // If new level unlocked -> Play UnlockedFX
         if (m_gameProgressScript.GetNewLevelUnlocked() == 1)

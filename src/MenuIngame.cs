@@ -1020,10 +1020,9 @@ public class MenuIngame : MonoBehaviour
 
 	void CheckRateGameLevel()
 	{
-		// The panel is removed from the scene unless the mode is 2, while CheckAskForReview only
-		// runs its check in mode 1. So in mode 1 the panel is already gone by the time the check
-		// runs.
-		if( GameProgress.m_currentObjective != 2 )
+		// The panel is removed from the scene unless the mode is 1, the only mode in which
+		// CheckAskForReview shows it.
+		if( GameProgress.m_currentObjective != 1 )
 		{
 			Destroy(m_rateGame_GO);
 			return;
@@ -1220,9 +1219,10 @@ public class MenuIngame : MonoBehaviour
 			}break;
 		}
 
-		// Waits until the coin and star animation has had time to fly before the header totals
-		// change.
+		// Waits until the coin and star animation has had time to fly before the coins are added
+		// and the header totals change.
 		yield return new WaitForSeconds(1f);
+		UpdateTotalCoinsBy( GetCoinsToAddBy( currentObjective, progressMarker ) );
 		int totalStars =  m_gameProgressScript.GetTotalStarsCollected();
 		m_starsTotalHeader.text = totalStars.ToString();
 		if( CheckAllObjectivesCompleted() )

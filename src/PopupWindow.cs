@@ -206,6 +206,7 @@ public class PopupWindow : MonoBehaviour
         yield return new WaitForSeconds(0.4f);
 
         m_yes_GO.SetActive(true);
+        m_no_GO.SetActive(false);
         m_tutor_GO.SetActive(true);
         m_addCoins_GO.SetActive(false);
         m_stage = 1;
@@ -280,8 +281,6 @@ public class PopupWindow : MonoBehaviour
                 m_text.text = LocalisationManager.Instance.m_strPopupSpinsCollected;
                 break;
         }
-        // No is switched on for every ID, so the per-case No lines above have no extra effect.
-        m_no_GO.SetActive(true);
         m_text_GO.SetActive(true);
     }
 

@@ -1,0 +1,132 @@
+// The start: builds the named scene (menu, game or editor) and reads one command a line from
+// standard input (see README): call, wait, key, show, prefs, scene, quit.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public const string PREFS_FILE = "game.prefs";
+
+	public static int Main(string[] args)
+	{
+		string scene = args.Length > 0 ? args[0] : "menu";
+		Scenes.Start(scene, Path.Combine(Environment.CurrentDirectory, PREFS_FILE));
+		Console.WriteLine("scene " + scene + " ready");
+		string line;
+		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			if (line.Trim() == "quit")
+				break;
+			Console.Write(Driver.Execute(line));
+		}
+		PlayerPrefs.Save();
+		return 0;
+	}
+}
+
+public static class Driver
+{
+	static readonly Dictionary<object, int> s_seen = new Dictionary<object, int>();
+
+	public static string Execute(string line)
+	{
+		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
+			return "";
+		try
+		{
+			switch (words[0])
+			{
+				case "call": return Call(words[1], words.Skip(2).ToArray());
+				case "wait": Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
+				case "key": Host.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); Host.Frame(); return "";
+				case "show": return Show(words[1]);
+				case "prefs": return string.Concat(PlayerPrefs.All.Where(p => words.Length < 2 || p.Key.StartsWith(words[1])).Select(p => p.Key + " = " + p.Value + "\n"));
+				case "scene": return Application.loadedLevelName + "\n";
+				default: return "unknown command: " + words[0] + "\n";
+			}
+		}
+		catch (Exception e)
+		{
+			return "error: " + (e is TargetInvocationException ? e.InnerException : e).Message + "\n";
+		}
+	}
+
+	/// <summary>Calls Type.Method on the first active component of that type, as a button would.</summary>
+	static string Call(string target, string[] args)
+	{
+		int dot = target.LastIndexOf('.');
+		Type type = typeof(Game).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
+		MonoBehaviour component = (MonoBehaviour)Host.Objects.Where(go => go.activeInHierarchy)
+			.SelectMany(go => go.components).FirstOrDefault(type.IsInstanceOfType) ?? throw new ArgumentException("no active " + type.Name);
+		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.FirstOrDefault(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == args.Length) ?? throw new ArgumentException("no method " + target);
+		object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+		object result = method.Invoke(component, values);
+		if (result is IEnumerator routine)
+			component.StartCoroutine(routine);
+		else if (result != null)
+			return result + "\n";
+		return "";
+	}
+
+	static object Convert(string text, Type type)
+	{
+		if (type.IsEnum)
+			return Enum.Parse(type, text, true);
+		return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>The object at the path (root name, then children) and what its components hold.</summary>
+	static string Show(string path)
+	{
+		string[] parts = path.Split(new[] { '/' }, 2);
+		GameObject root = Host.Objects.Where(go => go.transform.parent == null && go.name == parts[0]).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
+		Transform found = root == null ? null : (parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform);
+		if (found == null)
+			return path + ": not found\n";
+		GameObject target = found.gameObject;
+		StringBuilder text = new StringBuilder(path + ": " + (target.activeInHierarchy ? "active" : "inactive") + " at " + found.position + "\n");
+		foreach (Component c in target.components)
+		{
+			string held = Describe(c);
+			if (held != null)
+				text.Append("  " + c.GetType().Name + held + "\n");
+		}
+		return text.ToString();
+	}
+
+	static string Describe(Component c)
+	{
+		switch (c)
+		{
+			case Text t: return " \"" + t.text + "\"";
+			case Image i: return " sprite=" + Name(i.overrideSprite ?? i.sprite) + " fill=" + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + " color=" + i.color;
+			case Button b: return " interactable=" + b.interactable;
+			case Animator a: return " triggers=[" + string.Join(", ", Since(a, a.triggers)) + "]";
+			case AudioSource s: return " played=[" + string.Join(", ", Since(s, s.played)) + "]";
+			case LineRenderer l: return " from " + l.positions[0] + " to " + l.positions[1] + " color=" + l.startColor;
+			case SpriteRenderer r: return " enabled=" + r.enabled + " sprite=" + Name(r.sprite) + " color=" + r.color;
+			case Renderer r: return " layer=" + r.sortingLayerName;
+			case Transform _: return null;
+			default: return "";
+		}
+	}
+
+	static string Name(UnityEngine.Object o) { return o == null ? "none" : o.name; }
+
+	static IEnumerable<string> Since(object owner, List<string> records)
+	{
+		s_seen.TryGetValue(owner, out int seen);
+		s_seen[owner] = records.Count;
+		return records.Skip(seen);
+	}
+}

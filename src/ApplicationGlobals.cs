@@ -1,0 +1,7 @@
+public static class ApplicationGlobals
+{
+	public enum Language
+	{
+		English = 0,
+	}
+}

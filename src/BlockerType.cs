@@ -1,0 +1,5 @@
+public enum BlockerType
+{
+	BLOCKER_2,
+	BLOCKER_4,
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// One of the two charges on the menu; it glides to the place of each page.
+/// </summary>
+public class ChargeMenu : MonoBehaviour
+{
+	const float		GLIDE_SPEED = 8f;
+
+	public Vector3	m_mainPos;
+	public Vector3	m_locationPos;
+	public Vector3	m_storePos;
+
+	Vector3			m_targetPos;
+
+	void Awake ()
+	{
+		m_targetPos = transform.localPosition;
+	}
+
+	void Update ()
+	{
+		transform.localPosition = Vector3.Lerp(transform.localPosition, m_targetPos, Time.deltaTime * GLIDE_SPEED);
+	}
+
+	public void MoveToMainPosition()
+	{
+		m_targetPos = m_mainPos;
+	}
+
+	public void MoveToLocationPosition()
+	{
+		m_targetPos = m_locationPos;
+	}
+
+	public void MoveToStorePosition()
+	{
+		m_targetPos = m_storePos;
+	}
+
+	public void SetPosition(Vector3 pos)
+	{
+		m_targetPos = pos;
+		transform.localPosition = pos;
+	}
+}

@@ -5,7 +5,10 @@ using UnityEngine;
 /// </summary>
 public class ChargeMenu : MonoBehaviour
 {
-	const float		GLIDE_SPEED = 8f;
+	/// <summary>
+	/// Canvas units per second.
+	/// </summary>
+	const float		GLIDE_SPEED = 2000f;
 
 	public Vector3	m_mainPos;
 	public Vector3	m_locationPos;
@@ -20,7 +23,13 @@ public class ChargeMenu : MonoBehaviour
 
 	void Update ()
 	{
-		transform.localPosition = Vector3.Lerp(transform.localPosition, m_targetPos, Time.deltaTime * GLIDE_SPEED);
+		float distance	= Vector3.Distance(transform.localPosition, m_targetPos);
+		float step		= GLIDE_SPEED * Time.deltaTime;
+
+		if ( distance <= step )
+			transform.localPosition = m_targetPos;
+		else
+			transform.localPosition = Vector3.Lerp(transform.localPosition, m_targetPos, step / distance);
 	}
 
 	public void MoveToMainPosition()

@@ -16,7 +16,19 @@ public static class Play
 		Scenes.Start(scene, null);
 	}
 
-	public static void Wait(float seconds) { Host.Run(seconds); }
+	/// <summary>Runs frames; a script's exception fails the test.</summary>
+	public static void Wait(float seconds)
+	{
+		Host.Run(seconds);
+		Assert.Empty(Host.Errors);
+	}
+
+	/// <summary>The scene loaded again, as after a scene change; prefs and statics stay.</summary>
+	public static void Reload(string scene = null)
+	{
+		Application.LoadLevel(scene ?? Application.loadedLevelName);
+		Wait(2f / 60f);
+	}
 
 	public static T Get<T>() where T : Component { return Scenes.Find<T>(); }
 

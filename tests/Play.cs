@@ -13,7 +13,19 @@ public static class Play
 	{
 		GoogleIAB.Reset();
 		UnityEngine.Random.InitState(7);
+		Host.Online = true;
 		Scenes.Start(scene, null);
+	}
+
+	/// <summary>The game scene loaded from the menu for a level and mode, as the level button does.</summary>
+	public static void StartGame(int level, int objective)
+	{
+		Start("menu");
+		GameProgress.m_currentLocation = (level - 1) / 15 + 1;
+		GameProgress.m_currentLevel = level;
+		GameProgress.m_currentObjective = objective;
+		Progress.SetLevelPlaying(level);
+		Reload("game");
 	}
 
 	/// <summary>Runs frames; a script's exception fails the test.</summary>

@@ -124,12 +124,12 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
 		public static int targetFrameRate { get; set; }
 
-		/// <summary>From the machine's own network interfaces (Host.Offline stands for a switched-off network).</summary>
+		/// <summary>From the machine's own network interfaces, unless Host.Online says otherwise.</summary>
 		public static NetworkReachability internetReachability
 		{
 			get
 			{
-				bool up = !Host.Offline && System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Any(n =>
+				bool up = Host.Online ?? System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Any(n =>
 					n.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up &&
 					n.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback);
 				return up ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;

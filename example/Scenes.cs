@@ -35,13 +35,11 @@ public static class Scenes
 	{
 		IEnumerable<FieldInfo> fields = typeof(Game).Assembly.GetTypes()
 			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-			.Where(f => !f.IsLiteral && !f.IsInitOnly && !f.Name.Contains("<"));
+			.Where(f => !f.IsLiteral && !f.IsInitOnly);
 		if (s_statics == null)
 			s_statics = fields.ToDictionary(f => f, f => f.GetValue(null));
 		foreach (KeyValuePair<FieldInfo, object> pair in s_statics)
 			pair.Key.SetValue(null, pair.Value);
-		foreach (Type t in typeof(Game).Assembly.GetTypes())
-			t.GetProperty("Instance", BindingFlags.Static | BindingFlags.Public)?.SetValue(null, null);
 	}
 
 	static string FindResources()

@@ -170,8 +170,8 @@ public class GameProgress : MonoBehaviour
 
 	/// <summary>
 	/// Wipes all progress while keeping purchases, the review choice, the Google Play cancel flag,
-	/// the language and the id of the pending reminder, which the next run cancels. Every key read back afterwards must be written below, or it falls back to
-	/// PlayerPrefs' default.
+	/// the language and the id of the pending reminder, which the next run cancels. Every key read
+	/// back afterwards must be written below, or it falls back to PlayerPrefs' default.
 	/// </summary>
 	public void ResetGame() {
 		// These values are read before DeleteAll because it clears every key, purchases included.

@@ -1,6 +1,5 @@
 // Test helper: a fresh start of the app in a scene built by the example's own builders, with no
 // prefs file, a clean billing store and a fixed random seed.
-using System.Linq;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -43,14 +42,6 @@ public static class Play
 	}
 
 	public static T Get<T>() where T : Component { return Scenes.Find<T>(); }
-
-	/// <summary>The object at a path: root name, then children.</summary>
-	public static GameObject At(string path)
-	{
-		string[] parts = path.Split(new[] { '/' }, 2);
-		GameObject root = Host.Objects.First(go => go.transform.parent == null && go.name == parts[0]);
-		return parts.Length > 1 ? root.transform.Find(parts[1]).gameObject : root;
-	}
 
 	public static GameProgress Progress { get { return GameObject.Find("GameProgress").GetComponent<GameProgress>(); } }
 }

@@ -66,7 +66,8 @@ public class Game : MonoBehaviour
 	public float				m_cellSize = 1f;
 
 	/// <summary>
-	/// The charge (1 red, 2 blue, -1 none) and the enemy of the loss, set when the game is lost.
+	/// The charge of the loss (1 red, 2 blue, -1 none), which the gameplay sets when it detects the
+	/// loss, and its enemy, which ShowVideoContinue stores.
 	/// </summary>
 	public int					m_lostCharge = 1;
 	public ScoreBoard_Enemy		m_lostEnemy = ScoreBoard_Enemy.STRING;

@@ -207,7 +207,7 @@ public class GameProgress : MonoBehaviour
         PlayerPrefs.SetInt(KEY_LOCATIONS_UNLOCKED, 1);
         PlayerPrefs.SetInt(KEY_LEVELS_UNLOCKED, -1);
         
-        // Level keys run from 1 to MAX_LEVELS, which is 90, though GetLevelsUnlocked reports only
+        // Level keys run from 1 to MAX_LEVELS, which is 90, though SetLevelsUnlocked stores at most
         // 60.
         for(int i=1; i<=MAX_LEVELS; i++){
             PlayerPrefs.SetInt(KEY_LEVEL_PROGRESS + i.ToString(), 1);
@@ -294,22 +294,16 @@ public class GameProgress : MonoBehaviour
         PlayerPrefs.SetInt(KEY_SCOREBOARD_SHOW_COUNT, 0);
 	}
 	
-	/// <summary>
-	/// Always 4, whatever SetLocationsUnlocked has stored.
-	/// </summary>
 	public int GetLocationsUnlocked() {
-		return 4; // all the locations
+		return PlayerPrefs.GetInt(KEY_LOCATIONS_UNLOCKED);
     }
 	public void SetLocationsUnlocked(int location) {
         PlayerPrefs.SetInt(KEY_LOCATIONS_UNLOCKED, location);
     }
 	
 	
-	/// <summary>
-	/// Always 60; the stored KEY_LEVELS_UNLOCKED value is never read here.
-	/// </summary>
 	public int GetLevelsUnlocked() {
-		return 60;
+		return PlayerPrefs.GetInt(KEY_LEVELS_UNLOCKED);
     }
 	
 	public void SetLevelsUnlocked(int level) {

@@ -187,7 +187,7 @@ public class MenuIngame : MonoBehaviour
 			{
 				OnClickVideoHintNo();
 			}
-			else if( m_gameScript.m_videoContinueShown ) // video continue dialog showing
+			else if( m_videoContinue_GO != null && m_videoContinue_GO.activeSelf ) // video continue dialog showing (destroyed after No)
 			{
 				OnClickVideoContinueNo();
 			}
@@ -307,8 +307,7 @@ public class MenuIngame : MonoBehaviour
 		AudioManagerIngame.Instance.PlayBtnClick();
 		m_videoCharge_GO.SetActive(false);
 		EnableRaycasterAfter(RAYCASTER_DELAY);
-		// The flag stays set for half a second after the dialog closes, so the same back-key press
-		// or tap does not fall through to pause.
+		// The flag stays set for half a second after the dialog closes.
 		Invoke("InvokeVideoContinueFlagDisable", 0.5f);
 
 	}
@@ -396,6 +395,7 @@ public class MenuIngame : MonoBehaviour
 		// Enable raycaster
 		EnableRaycasterAfter(RAYCASTER_DELAY);
 
+		m_gameScript.m_lostEnemy = enemy;
 		m_videoContinue_GO.SetActive(true);
 		m_txtWatchVideo.text = LocalisationManager.Instance.m_strWatchVideo;
 
@@ -588,6 +588,7 @@ public class MenuIngame : MonoBehaviour
 		// Set Trophies at left top corner
 		int trophiesCollected = m_gameProgressScript.GetTotalTrophiesCollected();
 		m_trophiesTotalHeader.text = trophiesCollected.ToString();
+		m_coinsTotalHeader.text = m_gameProgressScript.GetTotalCoinsCollected().ToString();
 
 		if (GameProgress.m_currentLevel > 0) 
 		{

@@ -171,8 +171,7 @@ public class GameTests
 	{
 		Play.StartGame(9, 1);
 		Game.m_lostCharge = 2;
-		Game.m_lostEnemy = Game.ScoreBoard_Enemy.LONE_CHARGE;
-		Hud.ShowVideoContinue(Game.m_lostEnemy);
+		Hud.ShowVideoContinue(Game.ScoreBoard_Enemy.LONE_CHARGE);
 		Hud.OnClickVideoContinueNo();
 		Assert.Equal(Game.GameState.LOST, Game.m_gameState);
 		Assert.Equal("out", Hud.m_animHUD_hints.triggers.Last());
@@ -423,11 +422,17 @@ public class GamePieceTests
 		Play.Wait(0.1f);
 		Assert.False(Hud.m_videoCharge_GO.activeSelf);
 		Assert.False(Hud.m_gamePaused);
-		Play.Wait(0.5f);
 		Host.ReleaseKey(KeyCode.Escape);
 		Play.Wait(0.1f);
 		Assert.True(Hud.m_gamePaused);
-		Hud.ShowScoreboardLost(1, 1);
+		Assert.Equal(Game.GameState.PLAYING, Game.m_gameState);
+		Hud.OnPauseClick();
+		Hud.ShowVideoContinue(Game.ScoreBoard_Enemy.INSULATOR);
+		Host.ReleaseKey(KeyCode.Escape);
+		Play.Wait(0.5f);
+		Assert.False(Hud.m_gamePaused);
+		Assert.Equal(Game.GameState.LOST, Game.m_gameState);
+		Assert.Equal("GameLost/redChargeInsulator", Hud.m_gameLost.GetComponent<Image>().sprite.name);
 		Host.ReleaseKey(KeyCode.Escape);
 		Play.Wait(1.2f);
 		Assert.Equal("menu", Application.loadedLevelName);

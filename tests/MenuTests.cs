@@ -75,11 +75,11 @@ public class MenuJobTests
 		Assert.Equal(Menu.m_redChargeScript.m_locationPos, Menu.m_redChargeScript.transform.localPosition);
 		Assert.Contains("in", Menu.m_animLocSelect.triggers);
 
-		Menu.OnLocationClick(2);
+		Menu.OnLocationClick(1);
 		Play.Wait(1f);
 		Assert.Equal(Menu.PAGE_TYPE.LEVEL_SELECTION, Menu.m_pageType);
-		Assert.True(Menu.m_location2.activeInHierarchy);
-		Assert.False(Menu.m_location1.activeInHierarchy);
+		Assert.True(Menu.m_location1.activeInHierarchy);
+		Assert.False(Menu.m_location2.activeInHierarchy);
 		Assert.False(Menu.m_BG_GO.activeSelf);
 		Menu.m_levelContent_GO[0].GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
 		Play.Wait(0.1f);
@@ -88,13 +88,13 @@ public class MenuJobTests
 		Menu.OnBackClick();
 		Play.Wait(1f);
 		Assert.Equal(Menu.PAGE_TYPE.LOCATION_SELECTION, Menu.m_pageType);
-		Assert.False(Menu.m_location2.activeInHierarchy);
+		Assert.False(Menu.m_location1.activeInHierarchy);
 		Menu.m_locContent_GO.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
 		Play.Wait(0.1f);
 		Assert.True(Menu.m_loc_dot[2].activeSelf);
 		Assert.False(Menu.m_loc_dot[0].activeSelf);
 
-		Menu.OnLocationClick(5);
+		Menu.OnLocationClick(2);
 		Play.Wait(0.5f);
 		Assert.True(PopupWindow.Instance.m_popup_GO.activeSelf);
 		Assert.Equal(LocalisationManager.Instance.m_strPopupFinishLevels, PopupWindow.Instance.m_text.text);
@@ -113,6 +113,8 @@ public class MenuJobTests
 		for (int objective = 1; objective <= 3; objective++)
 			Play.Progress.SetLevelProgressObjective(5, objective, 3);
 		Play.Progress.SetLevelProgressObjective(6, 2, 3);
+		Play.Progress.SetLocationsUnlocked(2);
+		Play.Progress.SetLevelsUnlocked(17);
 		Play.Get<UnlockManager>().CheckUnlockAll();
 		GameObject level5 = Menu.m_levelContent_GO[0].transform.Find("5").gameObject;
 		GameObject level6 = Menu.m_levelContent_GO[0].transform.Find("6").gameObject;
@@ -120,16 +122,21 @@ public class MenuJobTests
 		Assert.False(level5.transform.Find("progress").gameObject.activeSelf);
 		Assert.True(level6.transform.Find("progress/progress_2_tick").gameObject.activeSelf);
 		Assert.False(level6.transform.Find("progress/progress_1_tick").gameObject.activeSelf);
-		Assert.True(Menu.m_levelContent_GO[3].transform.Find("15").GetComponent<Button>().interactable);
+		Assert.True(Menu.m_levelContent_GO[1].transform.Find("2").GetComponent<Button>().interactable);
+		Assert.False(Menu.m_levelContent_GO[1].transform.Find("3").GetComponent<Button>().interactable);
 		Assert.Equal(Color.white, level5.transform.Find("thread").GetComponent<Image>().color);
 		Assert.Equal(Color.white, Play.Get<UnlockManager>().m_threadImage_A1.color);
-		Assert.False(Play.Get<UnlockManager>().m_locationSelection.transform.Find("content/location_4/lock").gameObject.activeSelf);
+		Transform locations = Play.Get<UnlockManager>().m_locationSelection.transform;
+		Assert.False(locations.Find("content/location_2/lock").gameObject.activeSelf);
+		Assert.True(locations.Find("content/location_3/lock").gameObject.activeSelf);
 	}
 
 	[Fact]
 	public void M5_ChoosesAnObjectiveAndStartsTheLevel()
 	{
 		Play.Start("menu");
+		Play.Progress.SetLocationsUnlocked(2);
+		Play.Progress.SetLevelsUnlocked(18);
 		Menu.OnLocationClick(2);
 		Play.Wait(1f);
 		Play.Progress.SetLevelProgress(18, 2);
@@ -204,6 +211,7 @@ public class MenuJobTests
 	{
 		Play.Start("menu");
 		StoreScreen store = Play.Get<StoreScreen>();
+		Play.Progress.SetLevelsUnlocked(15);
 		Menu.OnStoreClick();
 		Play.Wait(1.5f);
 		Assert.True(Menu.m_store_GO.activeSelf);
@@ -328,8 +336,6 @@ public class MenuOverlayTests
 	{
 		Play.Start("menu");
 		Play.Progress.SetTutorialStage(1);
-		GameProgress.bFromGame = true;
-		GameProgress.m_currentLocation = 1;
 		Play.Reload();
 		Play.Wait(0.5f);
 		PopupWindow popup = PopupWindow.Instance;
@@ -343,7 +349,8 @@ public class MenuOverlayTests
 		popup.OnClickYes();
 		Play.Wait(1f);
 		Assert.False(popup.m_popup_GO.activeSelf);
-		Assert.Equal("LevelUnlockFx(Clone)", Menu.m_levelContent_GO[0].transform.Find("15").GetChild(3).name);
+		Transform button = Menu.m_levTut2_GO.transform;
+		Assert.Equal("LevelUnlockFx(Clone)", button.GetChild(button.childCount - 1).name);
 	}
 
 	[Fact]

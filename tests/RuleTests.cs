@@ -106,6 +106,7 @@ public class MenuRuleTests
 		GameProgress.bFromGame = true;
 		GameProgress.m_currentLocation = 2;
 		Play.Progress.SetNewLevelUnlocked(1);
+		Play.Progress.SetLevelsUnlocked(30);
 		Play.Reload();
 		Assert.Same(Menu.m_level_A1_GO.transform, Menu.m_levelMarker.transform.parent);
 		Play.Wait(1f);
@@ -152,8 +153,15 @@ public class MenuRuleTests
 	{
 		Play.Start("menu");
 		StoreScreen store = Play.Get<StoreScreen>();
+		store.OnClickNeckPack(6);
+		Play.Wait(0.5f);
+		Assert.Equal(0, Play.Progress.GetMaleNeck());
+		Assert.Equal(LocalisationManager.Instance.m_strPopupMoreLevels, PopupWindow.Instance.m_text.text);
+		PopupWindow.Instance.OnClickNo();
+		Play.Wait(0.6f);
 		store.OnClickHairPack(7);
 		store.OnClickEyePack(10);
+		Play.Progress.SetLevelsUnlocked(56);
 		store.OnClickNeckPack(6);
 		Play.Wait(0.5f);
 		Assert.Equal(7, Play.Progress.GetFemaleHair());
@@ -313,6 +321,7 @@ public class GameRuleTests
 		Hud.ShowScoreboardWon(2);
 		Play.Wait(6f);
 		Assert.Equal(660, Play.Progress.GetTotalCoinsCollected());
+		Assert.Equal("660", Hud.m_coinsTotalHeader.text);
 	}
 
 	[Fact]

@@ -14,7 +14,8 @@ namespace Prime31
 
 	public static class EtceteraAndroid
 	{
-		static int s_lastId;
+		// Counted on from the clock in milliseconds, so that ids stay unique across runs as on the device.
+		static int s_lastId = (int)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond % int.MaxValue);
 
 		/// <summary>Pending notifications by id: title and due time.</summary>
 		public static readonly Dictionary<int, KeyValuePair<string, DateTime>> Pending = new Dictionary<int, KeyValuePair<string, DateTime>>();

@@ -1,5 +1,5 @@
 // The start: builds the named scene (menu, game or editor) and reads one command a line from
-// standard input (see README): call, wait, key, show, prefs, scene, quit.
+// standard input (see README): call, set, move, wait, key, show, prefs, scene, quit.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -46,6 +46,8 @@ public static class Driver
 			switch (words[0])
 			{
 				case "call": return Call(words[1], words.Skip(2).ToArray());
+				case "set": return Set(words[1], words[2]);
+				case "move": return Move(words[1], words.Skip(2).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray());
 				case "wait": Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
 				case "key": Host.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); Host.Frame(); return "";
 				case "show": return Show(words[1]);
@@ -60,21 +62,55 @@ public static class Driver
 		}
 	}
 
-	/// <summary>Calls Type.Method on the first active component of that type, as a button would.</summary>
-	static string Call(string target, string[] args)
+	/// <summary>The script type of Type.member, and the member's name.</summary>
+	static Type ScriptType(string target, out string member)
 	{
 		int dot = target.LastIndexOf('.');
-		Type type = typeof(Game).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
-		MonoBehaviour component = (MonoBehaviour)Host.Objects.Where(go => go.activeInHierarchy)
+		member = target.Substring(dot + 1);
+		return typeof(Game).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
+	}
+
+	static MonoBehaviour FirstActive(Type type)
+	{
+		return (MonoBehaviour)Host.Objects.Where(go => go.activeInHierarchy)
 			.SelectMany(go => go.components).FirstOrDefault(type.IsInstanceOfType) ?? throw new ArgumentException("no active " + type.Name);
-		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-			.FirstOrDefault(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == args.Length) ?? throw new ArgumentException("no method " + target);
+	}
+
+	/// <summary>Calls a public Type.Method on the first active component of that type, as a button would.</summary>
+	static string Call(string target, string[] args)
+	{
+		Type type = ScriptType(target, out string name);
+		MonoBehaviour component = FirstActive(type);
+		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
+			.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length) ?? throw new ArgumentException("no method " + target);
 		object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
 		object result = method.Invoke(component, values);
 		if (result is IEnumerator routine)
 			component.StartCoroutine(routine);
 		else if (result != null)
 			return result + "\n";
+		return "";
+	}
+
+	/// <summary>
+	/// Sets a public field of a script, as the Inspector or the missing gameplay would: a static one
+	/// on the type, else on the first active component of that type.
+	/// </summary>
+	static string Set(string target, string value)
+	{
+		Type type = ScriptType(target, out string name);
+		FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public) ?? throw new ArgumentException("no field " + target);
+		field.SetValue(field.IsStatic ? null : FirstActive(type), Convert(value, field.FieldType));
+		return "";
+	}
+
+	/// <summary>Moves the object at the path, as a drag or a scroll would: its position, and a rect's anchoredPosition.</summary>
+	static string Move(string path, float[] xyz)
+	{
+		Transform found = Find(path) ?? throw new ArgumentException(path + ": not found");
+		found.position = new Vector3(xyz[0], xyz[1], xyz.Length > 2 ? xyz[2] : found.position.z);
+		if (found is RectTransform rect)
+			rect.anchoredPosition = new Vector2(xyz[0], xyz[1]);
 		return "";
 	}
 
@@ -88,13 +124,12 @@ public static class Driver
 	/// <summary>The object at the path (root name, then children) and what its components hold.</summary>
 	static string Show(string path)
 	{
-		string[] parts = path.Split(new[] { '/' }, 2);
-		GameObject root = Host.Objects.Where(go => go.transform.parent == null && go.name == parts[0]).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
-		Transform found = root == null ? null : (parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform);
+		Transform found = Find(path);
 		if (found == null)
 			return path + ": not found\n";
 		GameObject target = found.gameObject;
-		StringBuilder text = new StringBuilder(path + ": " + (target.activeInHierarchy ? "active" : "inactive") + " at " + found.position + "\n");
+		string scale = found.localScale != new Vector3(1f, 1f, 1f) ? " scale " + found.localScale : "";
+		StringBuilder text = new StringBuilder(path + ": " + (target.activeInHierarchy ? "active" : "inactive") + " at " + found.position + scale + "\n");
 		foreach (Component c in target.components)
 		{
 			string held = Describe(c);
@@ -102,6 +137,13 @@ public static class Driver
 				text.Append("  " + c.GetType().Name + held + "\n");
 		}
 		return text.ToString();
+	}
+
+	static Transform Find(string path)
+	{
+		string[] parts = path.Split(new[] { '/' }, 2);
+		GameObject root = Host.Objects.Where(go => go.transform.parent == null && go.name == parts[0]).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
+		return root == null ? null : (parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform);
 	}
 
 	static string Describe(Component c)
@@ -114,8 +156,11 @@ public static class Driver
 			case Animator a: return " triggers=[" + string.Join(", ", Since(a, a.triggers)) + "]";
 			case AudioSource s: return " played=[" + string.Join(", ", Since(s, s.played)) + "]";
 			case LineRenderer l: return " from " + l.positions[0] + " to " + l.positions[1] + " color=" + l.startColor;
+			case BoxCollider2D b: return " enabled=" + b.enabled;
 			case SpriteRenderer r: return " enabled=" + r.enabled + " sprite=" + Name(r.sprite) + " color=" + r.color;
 			case Renderer r: return " layer=" + r.sortingLayerName;
+			case RectTransform t when (Vector3)t.anchoredPosition != Vector3.zero || (Vector3)t.offsetMax != Vector3.zero:
+				return " anchoredPosition=" + t.anchoredPosition + " offsetMax=" + t.offsetMax;
 			case Transform _: return null;
 			default: return "";
 		}

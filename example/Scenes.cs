@@ -225,8 +225,10 @@ public static class Scenes
 			for (int i = 1; i <= 15; i++)
 				LevelButton(i.ToString(), contents[l - 1]);
 		}
+		GameObject firstTutorialLevel = LevelButton("a_1", contents[0], true);
 		GameObject tutorialLevel = LevelButton("b_1", contents[0]);
 		unlock.m_locationSelection = locationSelection;
+		unlock.m_threadImage_A1 = firstTutorialLevel.transform.Find("thread").GetComponent<Image>();
 		unlock.m_levelSelection = levelSelection;
 
 		ChargeMenu red = MenuCharge("ChargeRed", new Vector3(-200f, 0f, 0f));
@@ -244,6 +246,7 @@ public static class Scenes
 		menu.m_location3 = locations[2];
 		menu.m_location4 = locations[3];
 		menu.m_levelContent_GO = contents;
+		menu.m_level_A1_GO = firstTutorialLevel;
 		menu.m_level_B1_GO = tutorialLevel;
 		menu.m_levTut2_GO = tutorialLevel;
 		menu.m_achievements_GO = Make("Achievements", canvas);
@@ -302,9 +305,12 @@ public static class Scenes
 		Make<Tips>("Tips");
 	}
 
-	static GameObject LevelButton(string name, GameObject content)
+	/// <summary>A level button, locked until UnlockManager opens it (the first tutorial is always open).</summary>
+	static GameObject LevelButton(string name, GameObject content, bool open = false)
 	{
-		GameObject go = Btn(name, content).gameObject;
+		Button button = Btn(name, content);
+		button.interactable = open;
+		GameObject go = button.gameObject;
 		Make<Image>("thread", go).color = Color.grey;
 		Make("trophy", go, false);
 		for (int i = 1; i <= 3; i++)
@@ -351,7 +357,8 @@ public static class Scenes
 		game.m_listCharge = new List<GameObject> { red.gameObject, blue.gameObject };
 		game.m_listNode = new List<GameObject> { node1.gameObject, bulb.gameObject, node2.gameObject };
 		game.m_bulbNodeGO = bulb.gameObject;
-		game.m_listBattery = new List<GameObject> { BatteryPiece("Battery1", 1, 3, new Vector3(-2f, 0f, 0f)), BatteryPiece("Battery2", 2, 2, new Vector3(2f, 0f, 0f)) };
+		game.m_listBattery = new List<GameObject> { BatteryPiece("Battery1", 1, 3, new Vector3(-2f, 0f, 0f)), BatteryPiece("Battery2", 2, 2, new Vector3(2f, 0f, 0f)),
+			BatteryPiece("Battery3", 2, -1, new Vector3(0f, -2f, 0f)) };
 
 		GameObject canvas = Make("Canvas");
 		canvas.AddComponent<Canvas>();

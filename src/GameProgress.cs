@@ -170,7 +170,7 @@ public class GameProgress : MonoBehaviour
 
 	/// <summary>
 	/// Wipes all progress while keeping purchases, the review choice, the Google Play cancel flag,
-	/// the language and the id of the pending reminder, which the next run cancels. Every key read
+	/// the language and the ids of the pending reminders, which the next run cancels. Every key read
 	/// back afterwards must be written below, or it falls back to PlayerPrefs' default.
 	/// </summary>
 	public void ResetGame() {
@@ -185,10 +185,14 @@ public class GameProgress : MonoBehaviour
 		int language = GetLanguage();
 
 		int notifID = PlayerPrefs.GetInt(KEY_NOTIF_ID_MISSING_CHARGE);
+		int spinTimerID = GetNotificationSpinTimer();
+		int spinDailyID = GetNotificationSpinDaily();
 
 		PlayerPrefs.DeleteAll();
 
 		PlayerPrefs.SetInt(KEY_NOTIF_ID_MISSING_CHARGE, notifID);
+		SetNotificationSpinTimer(spinTimerID);
+		SetNotificationSpinDaily(spinDailyID);
 
 		SetGPGUserCancel(gpgUserCancel);
 

@@ -195,7 +195,7 @@ public class MenuRuleTests
 	}
 
 	[Fact]
-	public void ResetKeepsPurchasesReviewChoiceLanguageAndReminder()
+	public void ResetKeepsPurchasesReviewChoiceLanguageAndReminders()
 	{
 		Play.Start("menu");
 		GameProgress progress = Play.Progress;
@@ -207,9 +207,12 @@ public class MenuRuleTests
 		progress.AddTotalCoinsCollectedBy(9000);
 		progress.SetLevelProgressObjective(7, 2, 3);
 		int reminder = PlayerPrefs.GetInt("notif_id_missing_charge");
+		progress.SetNotificationSpinTimer(21);
+		progress.SetNotificationSpinDaily(22);
 		progress.ResetGame();
 		Assert.Equal(new[] { 1, 1, 3, 4, 1 }, new[] { progress.GetIAPNoAds(), progress.GetIAPStarterPack(), progress.GetReviewLater(), progress.GetLanguage(), progress.GetGPGUserCancel() });
 		Assert.Equal(reminder, PlayerPrefs.GetInt("notif_id_missing_charge"));
+		Assert.Equal(new[] { 21, 22 }, new[] { progress.GetNotificationSpinTimer(), progress.GetNotificationSpinDaily() });
 		Assert.Equal(500, progress.GetTotalCoinsCollected());
 		Assert.Equal(0, progress.GetLevelProgressObjective(7, 2));
 		Assert.Equal(1, PlayerPrefs.GetInt("run_count"));

@@ -1,5 +1,5 @@
 // The start: builds the named scene (menu, game or editor) and reads one command a line from
-// standard input (see README): call, set, move, wait, key, show, prefs, scene, quit.
+// standard input (see README): new, call, set, move, wait, key, show, prefs, scene, quit.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,6 +35,7 @@ public static class Program
 public static class Driver
 {
 	static readonly Dictionary<object, int> s_seen = new Dictionary<object, int>();
+	static readonly List<object> s_made = new List<object>();
 
 	public static string Execute(string line)
 	{
@@ -45,6 +46,7 @@ public static class Driver
 		{
 			switch (words[0])
 			{
+				case "new": return New(words[1], words.Skip(2).ToArray());
 				case "call": return Call(words[1], words.Skip(2).ToArray());
 				case "set": return Set(words[1], words[2]);
 				case "move": return Move(words[1], words.Skip(2).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray());
@@ -70,23 +72,40 @@ public static class Driver
 		return typeof(Game).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
 	}
 
-	static MonoBehaviour FirstActive(Type type)
+	/// <summary>The first active component of the type, else the newest object of it that <c>new</c> made.</summary>
+	static object FirstActive(Type type)
 	{
-		return (MonoBehaviour)Host.Objects.Where(go => go.activeInHierarchy)
-			.SelectMany(go => go.components).FirstOrDefault(type.IsInstanceOfType) ?? throw new ArgumentException("no active " + type.Name);
+		return Host.Objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).FirstOrDefault(type.IsInstanceOfType)
+			?? s_made.LastOrDefault(type.IsInstanceOfType) ?? throw new ArgumentException("no active " + type.Name);
 	}
 
-	/// <summary>Calls a public Type.Method on the first active component of that type, as a button would.</summary>
+	/// <summary>True for members that the game's own types declare, not those of the stand-ins.</summary>
+	static bool Declared(MemberInfo member)
+	{
+		return member.DeclaringType.Assembly == typeof(Game).Assembly;
+	}
+
+	/// <summary>Creates a plain script object (a blocker) through its public constructor, as the missing level layout would, and keeps it.</summary>
+	static string New(string typeName, string[] args)
+	{
+		Type type = typeof(Game).Assembly.GetType(typeName) ?? throw new ArgumentException("no type " + typeName);
+		ConstructorInfo constructor = type.GetConstructors().FirstOrDefault(c => c.GetParameters().Length == args.Length && !typeof(Component).IsAssignableFrom(type))
+			?? throw new ArgumentException("no constructor " + typeName);
+		s_made.Add(constructor.Invoke(constructor.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray()));
+		return "";
+	}
+
+	/// <summary>Calls a public Type.Method that the game's own type declares on the object FirstActive finds, as a button would.</summary>
 	static string Call(string target, string[] args)
 	{
 		Type type = ScriptType(target, out string name);
-		MonoBehaviour component = FirstActive(type);
+		object component = FirstActive(type);
 		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
-			.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length) ?? throw new ArgumentException("no method " + target);
+			.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length && Declared(m)) ?? throw new ArgumentException("no method " + target);
 		object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
 		object result = method.Invoke(component, values);
-		if (result is IEnumerator routine)
-			component.StartCoroutine(routine);
+		if (result is IEnumerator routine && component is MonoBehaviour behaviour)
+			behaviour.StartCoroutine(routine);
 		else if (result != null)
 			return result + "\n";
 		return "";
@@ -99,7 +118,9 @@ public static class Driver
 	static string Set(string target, string value)
 	{
 		Type type = ScriptType(target, out string name);
-		FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public) ?? throw new ArgumentException("no field " + target);
+		FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
+		if (field == null || !Declared(field))
+			throw new ArgumentException("no field " + target);
 		field.SetValue(field.IsStatic ? null : FirstActive(type), Convert(value, field.FieldType));
 		return "";
 	}

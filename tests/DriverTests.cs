@@ -26,5 +26,6 @@ public class DriverTests
 		Assert.True(Host.QuitRequested);
 		Assert.Equal("menu\n", Run("scene"));
 		Assert.StartsWith("error: no method", Run("call Menu.NoSuchHandler"));
+		Assert.Equal("error: no method IAP.Invoke\n", Run("call IAP.Invoke PurchaseStarterpack 0"));
 	}
 }

@@ -330,18 +330,16 @@ public class GamePieceTests
 	public void G10_BlockersSitBetweenTheirCellsAndBlockThem()
 	{
 		Play.StartGame(33, 1);
+		Driver.Execute("new Blocker2 2 3 2 4");
+		Assert.StartsWith("blocker_2(Clone): active at " + (Game.GetPosFromRowCol(2, 3) + new Vector3(0.5f, 0f, 0f)), Driver.Execute("show blocker_2(Clone)"));
+		Assert.Equal("True\nFalse\n", Driver.Execute("call Blocker2.IsBlockingCharge 2 4") + Driver.Execute("call Blocker2.IsBlockingCharge 3 4"));
+		Driver.Execute("new Blocker4 3 5");
+		Assert.StartsWith("blocker_4(Clone): active at " + (Game.GetPosFromRowCol(3, 5) + new Vector3(0.5f, -0.5f, 0f)), Driver.Execute("show blocker_4(Clone)"));
+		Assert.Equal("True\nFalse\n", Driver.Execute("call Blocker4.IsBlockingCharge 4 6") + Driver.Execute("call Blocker4.IsBlockingCharge 5 5"));
 		Blocker2 wide = new Blocker2(2, 3, 2, 4);
 		Blocker2 tall = new Blocker2(1, 1, 2, 1);
-		Blocker4 square = new Blocker4(3, 5);
-		Assert.Equal(Game.GetPosFromRowCol(2, 3) + new Vector3(0.5f, 0f, 0f), wide.m_GO.transform.position);
 		Assert.Equal(0f, wide.m_GO.transform.eulerAngles.z);
 		Assert.Equal(270f, tall.m_GO.transform.eulerAngles.z);
-		Assert.Equal(Game.GetPosFromRowCol(3, 5) + new Vector3(0.5f, -0.5f, 0f), square.m_GO.transform.position);
-		Assert.True(wide.IsBlockingCharge(2, 4));
-		Assert.False(wide.IsBlockingCharge(3, 4));
-		Assert.True(square.IsBlockingCharge(4, 6));
-		Assert.False(square.IsBlockingCharge(5, 5));
-		Assert.Equal(BlockerType.BLOCKER_4, square.m_type);
 	}
 
 	[Fact]

@@ -69,7 +69,12 @@ public static class Driver
 	{
 		int dot = target.LastIndexOf('.');
 		member = target.Substring(dot + 1);
-		return typeof(Game).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
+		return GameType(target.Substring(0, dot));
+	}
+
+	static Type GameType(string name)
+	{
+		return typeof(Game).Assembly.GetType(name) ?? throw new ArgumentException("no type " + name);
 	}
 
 	/// <summary>The first active component of the type, else the newest object of it that <c>new</c> made.</summary>
@@ -88,9 +93,10 @@ public static class Driver
 	/// <summary>Creates a plain script object (a blocker) through its public constructor, as the missing level layout would, and keeps it.</summary>
 	static string New(string typeName, string[] args)
 	{
-		Type type = typeof(Game).Assembly.GetType(typeName) ?? throw new ArgumentException("no type " + typeName);
-		ConstructorInfo constructor = type.GetConstructors().FirstOrDefault(c => c.GetParameters().Length == args.Length && !typeof(Component).IsAssignableFrom(type))
-			?? throw new ArgumentException("no constructor " + typeName);
+		Type type = GameType(typeName);
+		ConstructorInfo constructor = typeof(Component).IsAssignableFrom(type) ? null : type.GetConstructors().FirstOrDefault(c => c.GetParameters().Length == args.Length);
+		if (constructor == null)
+			throw new ArgumentException("no constructor " + typeName);
 		s_made.Add(constructor.Invoke(constructor.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray()));
 		return "";
 	}

@@ -137,7 +137,7 @@ public class Pulsar2 : MonoBehaviour
 
         int segmentNumber = 1;
         // Each segment takes 0.8 s; the walk ends at the bulb, or on a null link.
-        while (currentGO != endGO)
+        while ((currentGO != endGO) && (nextGO != null))
         {            
             if ((segmentNumber == 1) && (null != currentGO) && (null != nextGO))
             {

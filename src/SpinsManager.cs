@@ -213,7 +213,7 @@ public class SpinsManager : MonoBehaviour
     {
         int currentSpins = m_gameProgressScript.GetSpinsLeft();
         int newSpins = currentSpins + spinsToChange;
-        m_gameProgressScript.SetSpinsLeft(10000); //updated beacuae rewards now changed to spin wheel rewards
+        m_gameProgressScript.SetSpinsLeft(newSpins);
 
         //Update display if UI open
         if (m_spinWheelShown)

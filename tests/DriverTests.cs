@@ -14,7 +14,7 @@ public class DriverTests
 		Run("call SpinsManager.OnClickSpinBtn");
 		Run("wait 7");
 		Assert.Contains("triggers=[spin, ", Run("show SpinsManager/m_animGlowDots"));
-		Assert.StartsWith("spins_left = 100", Run("prefs spins"));
+		Assert.Matches("^spins_left = [012]\n", Run("prefs spins"));
 		Run("key Escape");
 		Run("wait 1.5");
 		Assert.StartsWith("SpinsManager/m_spinWheelScreen_GO: inactive", Run("show SpinsManager/m_spinWheelScreen_GO"));

@@ -348,7 +348,12 @@ public class GamePieceTests
 		Play.StartGame(3, 1);
 		Assert.DoesNotContain("Pulsar2", Host.Objects.Select(go => go.name));
 		GameObject arrow = GameObject.Find("Pulsar2Arrow");
+		GameObject firstNode = Game.m_redChargeScript.m_anchorGO;
+		Game.m_redChargeScript.m_anchorGO = null;
 		Play.Wait(3.2f);
+		Assert.False(arrow.GetComponent<SpriteRenderer>().enabled);
+		Game.m_redChargeScript.m_anchorGO = firstNode;
+		Play.Wait(8f);
 		Assert.True(arrow.GetComponent<SpriteRenderer>().enabled);
 		float x = arrow.transform.position.x;
 		Assert.InRange(x, Game.m_redChargeScript.transform.position.x, Game.m_bulbNodeGO.transform.position.x);

@@ -285,8 +285,8 @@ public class MenuOverlayTests
 		Assert.Equal(Play.Progress.GetHintsLeft().ToString(), spins.m_txtHints.text);
 		Assert.Equal(Play.Progress.GetBatteryCharger().ToString(), spins.m_txtVolts.text);
 		Assert.Equal(Play.Progress.GetSpinsLeft().ToString(), spins.m_txtSpins.text);
-		// The spin spent leaves 10000 (as meant); the segment adds at most 2 of one kind.
-		int gained = Play.Progress.GetHintsLeft() - 3 + Play.Progress.GetBatteryCharger() - 3 + Play.Progress.GetSpinsLeft() - 10000;
+		// The one spin of a fresh install is spent; the segment adds at most 2 of one kind.
+		int gained = Play.Progress.GetHintsLeft() - 3 + Play.Progress.GetBatteryCharger() - 3 + Play.Progress.GetSpinsLeft();
 		Assert.InRange(gained, 0, 2);
 
 		spins.OnClickSpinCancel();

@@ -18,6 +18,7 @@ public class MenuRuleTests
 		spins.OnSpinMainmenuClick();
 		Play.Wait(1.5f);
 		RectTransform wheel = spins.m_wheel_GO.GetComponent<RectTransform>();
+		Play.Progress.SetSpinsLeft(20);
 		UnityEngine.Random.InitState(99);
 		spins.OnClickSpinBtn();
 		Play.Wait(7f);
@@ -28,14 +29,14 @@ public class MenuRuleTests
 			(0, 0, 0, "blue"), (0, 0, 2, "green"), (0, 0, 0, "violet") };
 		for (int segment = 1; segment <= 12; segment++)
 		{
-			int hints = Play.Progress.GetHintsLeft(), charger = Play.Progress.GetBatteryCharger();
+			int hints = Play.Progress.GetHintsLeft(), charger = Play.Progress.GetBatteryCharger(), spinsLeft = Play.Progress.GetSpinsLeft();
 			wheel.eulerAngles = new Vector3(0f, 0f, 360f - (segment - 1) * 30f - 15f - turned);
 			UnityEngine.Random.InitState(99);
 			spins.OnClickSpinBtn();
 			Play.Wait(7f);
 			Assert.Equal(table[segment - 1].hints, Play.Progress.GetHintsLeft() - hints);
 			Assert.Equal(table[segment - 1].charger, Play.Progress.GetBatteryCharger() - charger);
-			Assert.Equal(10000 + table[segment - 1].spins, Play.Progress.GetSpinsLeft());
+			Assert.Equal(spinsLeft - 1 + table[segment - 1].spins, Play.Progress.GetSpinsLeft());
 			Assert.Equal(table[segment - 1].color, spins.m_animGlowDots.triggers.Last());
 		}
 	}
@@ -56,7 +57,7 @@ public class MenuRuleTests
 		PlayerPrefs.SetString(GameProgress.KEY_DATE_TIME, DateTime.Now.AddMinutes(-31).ToBinary().ToString());
 		Play.Reload();
 		Play.Wait(0.1f);
-		Assert.Equal(10000, Play.Progress.GetSpinsLeft());
+		Assert.Equal(1, Play.Progress.GetSpinsLeft());
 		Assert.True(SpinsManager.Instance.m_exclaim_GO.activeSelf);
 		Assert.Contains(EtceteraAndroid.Pending.Values, p => p.Key == "Your Spin is Ready!!" && p.Value > DateTime.Now.AddHours(23));
 	}

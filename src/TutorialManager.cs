@@ -190,17 +190,18 @@ public class TutorialManager : MonoBehaviour {
         }
         else if (tapCount == 2)
         {
-            StartCoroutine(HideTutRegionVer());
+            StartCoroutine("HideTutRegionVer");
         }
         else if (tapCount == 3)
         {
             // Diagram on the left
+            StopCoroutine("HideTutRegionVer");
             m_tut_region_ver_GO.SetActive(true);
             m_tut_region_ver_GO.transform.position = new Vector3(-3.0f, 0.0f, 0.0f);
         }
         else if (tapCount == 4)
         {
-            StartCoroutine(HideTutRegionVer());
+            StartCoroutine("HideTutRegionVer");
         }
         else if (tapCount == 5)
         {
@@ -212,27 +213,29 @@ public class TutorialManager : MonoBehaviour {
         }
         else if (tapCount == 6)
         {
-            StartCoroutine(HideTutRegionHor());
+            StartCoroutine("HideTutRegionHor");
         }
         else if (tapCount == 7)
         {
             // Diagram on the bottom
+            StopCoroutine("HideTutRegionHor");
             m_tut_region_hor_GO.SetActive(true);
             m_tut_region_hor_GO.transform.position = new Vector3(0.0f, -3.0f, 0.0f);
         }
         else if (tapCount == 8)
         {
-            StartCoroutine(HideTutRegionHor());
+            StartCoroutine("HideTutRegionHor");
         }
         else if (tapCount == 9)
         {
             // Diagram on the right again
+            StopCoroutine("HideTutRegionVer");
             m_tut_region_ver_GO.SetActive(true);
             m_tut_region_ver_GO.transform.position = new Vector3(3.0f, 0.0f, 0.0f);
         }
         else if (tapCount == 10)
         {
-            StartCoroutine(HideTutRegionVer());
+            StartCoroutine("HideTutRegionVer");
         }
     }
 

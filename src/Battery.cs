@@ -310,7 +310,7 @@ public class Battery : MonoBehaviour
 		AudioManagerIngame.Instance.PlayBatteryRevive();
 		
 		// Taken before the loop, because the loop raises m_volts.
-		bool	bRechargedFromDeath = (m_volts == 0) ? true : false;
+		bool	bRechargedFromDeath = (m_volts == 0);
 		
 		// i don't need pooling here, not much objects
 		while ( m_volts < MAX_VOLTS ) {

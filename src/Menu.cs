@@ -327,7 +327,7 @@ public class Menu : MonoBehaviour
     private void CheckLocationForDots()
     {
         RectTransform contentRect = m_locContent_GO.GetComponent<RectTransform>();
-        Vector3 contentPos = (Vector3)contentRect.anchoredPosition;
+        Vector3 contentPos = contentRect.anchoredPosition;
         int dotNum = 0;
         for (int i = 0; i < 6; i ++)
         {
@@ -394,7 +394,7 @@ public class Menu : MonoBehaviour
         m_gameProgressScript.SetNewLevelUnlocked(0);
 
         int levelsUnlocked = m_gameProgressScript.GetLevelsUnlocked();
-        int tmp;
+        int buttonNumber;
         GameObject buttonUnlocked = null;
         // Zero or negative counts point at the second tutorial button instead of a numbered level.
         if (levelsUnlocked <= 0)
@@ -406,19 +406,19 @@ public class Menu : MonoBehaviour
             // Turns the global unlocked count into a button number from 1 to 15 within its
             // location. For example, 30 gives 0, which is mapped to button 15, and 17 gives button
             // 2.
-            tmp = levelsUnlocked % LEVELS_PER_LOCATION;
+            buttonNumber = levelsUnlocked % LEVELS_PER_LOCATION;
             // A remainder of 1 means the newest level opens a new location. Outside location 1 the
             // effect is skipped, because the button belongs to a different location than the one
             // being shown.
-            if (tmp == 1 && m_locationSelected != 1) // If first level of new location and we aren't in 1st location
+            if (buttonNumber == 1 && m_locationSelected != 1) // If first level of new location and we aren't in 1st location
             {
                 return;
             }
             else
             {
-                if (tmp == 0)
-                    tmp = 15;
-                buttonUnlocked = m_levelSelection.transform.FindChild("levels_location_" + m_locationSelected.ToString() + "/content_location_" + m_locationSelected.ToString() + "/" + tmp.ToString()).gameObject;
+                if (buttonNumber == 0)
+                    buttonNumber = LEVELS_PER_LOCATION;
+                buttonUnlocked = m_levelSelection.transform.FindChild("levels_location_" + m_locationSelected.ToString() + "/content_location_" + m_locationSelected.ToString() + "/" + buttonNumber.ToString()).gameObject;
             }
         }
 
@@ -446,7 +446,7 @@ public class Menu : MonoBehaviour
     void SetLocContentPos(int location) // Locations unlocked : 1,2,3 or 4
     {
         RectTransform contentRect = m_locContent_GO.GetComponent<RectTransform>();
-        Vector3 contentPos = (Vector3)contentRect.anchoredPosition;
+        Vector3 contentPos = contentRect.anchoredPosition;
         // Takes a location number from 1 to 4 and uses it as an index, so 1 gives X 3888 and 4
         // gives X -777. Any value outside 1 to 4 throws an index error.
         contentPos.x = m_locContentX[location - 1];
@@ -949,11 +949,11 @@ public class Menu : MonoBehaviour
         {
             // Finds the button inside the location. For example, level 34 gives 34 % 15 = 4, and
             // level 45 gives 0, which is mapped to 15.
-            int tmp = levelPlaying % 15;
-            if(tmp == 0)
-                tmp = 15;
+            int buttonNumber = levelPlaying % LEVELS_PER_LOCATION;
+            if(buttonNumber == 0)
+                buttonNumber = LEVELS_PER_LOCATION;
             levelMarkerParent = m_levelSelection.transform.FindChild("levels_location_" + location.ToString() + "/content_location_" 
-                + location.ToString() + "/" + tmp.ToString()).gameObject;
+                + location.ToString() + "/" + buttonNumber.ToString()).gameObject;
         }
         else if(levelPlaying == -1)
         {
@@ -966,7 +966,7 @@ public class Menu : MonoBehaviour
         m_levelMarker.transform.SetParent(levelMarkerParent.transform);
 
         RectTransform markerRect = m_levelMarker.GetComponent<RectTransform> ();
-        Vector3 markerPos = (Vector3)markerRect.anchoredPosition;
+        Vector3 markerPos = markerRect.anchoredPosition;
         markerPos.x = 0;
         // The marker sits 220 units above the centre of its parent button.
         markerPos.y = 220;
@@ -1096,10 +1096,10 @@ public class Menu : MonoBehaviour
         m_animObjectives.SetTrigger("fade_in");
         m_starObjectives_fx.SetActive(true);
 
-        RectTransform transform = m_levelContent_GO[m_locationSelected - 1].GetComponent<RectTransform>();
+        RectTransform contentRect = m_levelContent_GO[m_locationSelected - 1].GetComponent<RectTransform>();
         // Saves the current scroll position so SetLevelMarkerAndContentPosition can restore it
         // after the game.
-        GameProgress.m_contentSliderLevelPos = (Vector3)transform.anchoredPosition;
+        GameProgress.m_contentSliderLevelPos = contentRect.anchoredPosition;
         EnableRaycasterAfter(0.5f);
 
         m_pageType = PAGE_TYPE.OBJECTIVE_SELECTION;

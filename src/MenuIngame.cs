@@ -576,7 +576,7 @@ public class MenuIngame : MonoBehaviour
 	{
 		m_timerText.text = timeLeft.ToString();
 		// Fraction of time left drives the fill; totalTime must not be zero.
-		float lerp = (float)timeLeft / (float)totalTime;
+		float lerp = (float)timeLeft / totalTime;
 		m_timerFillerImage.fillAmount = lerp;
 	}
 	
@@ -911,7 +911,7 @@ public class MenuIngame : MonoBehaviour
 			
 			// One third of the bar per star, clamped so 3 stars read as full (0.99999 clamps at 1)
 			// and any larger stored value cannot overflow.
-			float lerp   		= 0.33333f * (float)currentProgressObjective;
+			float lerp   		= 0.33333f * currentProgressObjective;
 			lerp 				= Mathf.Clamp01(lerp);
 
 			reward_progress.GetComponent<Image>().fillAmount = lerp;
@@ -971,7 +971,7 @@ public class MenuIngame : MonoBehaviour
 		}
 
 		float progressValue 		= currentProgressObjective;
-		int progressMarker 			= (int)progressValue;
+		int progressMarker 			= currentProgressObjective;
 		float lastProgressDelta 	= 0f;
 		// Fills the bar one star at a time. Each star takes a bit over 20 steps of 0.05, at least
 		// 0.02 s each; the fill is a third per star, so going from 1 to 3 stars runs the fill from

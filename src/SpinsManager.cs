@@ -86,8 +86,7 @@ public class SpinsManager : MonoBehaviour
 
     void Start()
     {
-        long temp = Convert.ToInt64(PlayerPrefs.GetString(GameProgress.KEY_DATE_TIME));
-        m_lastDate = System.DateTime.FromBinary(temp);
+        m_lastDate = System.DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(GameProgress.KEY_DATE_TIME)));
 
         if (!m_notificationSpinDailyAlready)
         {

@@ -117,8 +117,7 @@ public class UnlockManager : MonoBehaviour {
         GameObject content_GO = null;
 
 		content_GO = m_levelSelection.transform.FindChild ("levels_location_1/content_location_1/b_1").gameObject;
-		Button btn_tmp = content_GO.GetComponent<Button> ();
-		btn_tmp.interactable = false;
+		content_GO.GetComponent<Button> ().interactable = false;
 		thread.color = Color.grey;
 		thread = content_GO.transform.FindChild("thread").gameObject.GetComponent<Image>();
 		thread.color = Color.grey;

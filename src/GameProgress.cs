@@ -570,11 +570,11 @@ public class GameProgress : MonoBehaviour
 
 
 
-    public int GetLevelSetUnlocked(int location) {
-        return PlayerPrefs.GetInt(KEY_LEVEL_SET_UNLOCKED + location.ToString());
+    public int GetLevelSetUnlocked(int set) {
+        return PlayerPrefs.GetInt(KEY_LEVEL_SET_UNLOCKED + set.ToString());
     }
-    public void SetLevelSetUnlocked(int location) {
-        PlayerPrefs.SetInt(KEY_LEVEL_SET_UNLOCKED + location.ToString(), 1);
+    public void SetLevelSetUnlocked(int set) {
+        PlayerPrefs.SetInt(KEY_LEVEL_SET_UNLOCKED + set.ToString(), 1);
     }
 
     public int GetMementoStatus(int memento_num) {

@@ -57,9 +57,9 @@ public class GameRecorder : MonoBehaviour
 
         // Throws if RecordGame found no nodes, or was never called, because the list is then
         // empty.
-        GameObject ChargeGO = m_listNodeGO[0];
-        if (null != ChargeGO) {
-            m_gameScript.m_redChargeScript.m_anchorGO = ChargeGO;
+        GameObject firstNodeGO = m_listNodeGO[0];
+        if (null != firstNodeGO) {
+            m_gameScript.m_redChargeScript.m_anchorGO = firstNodeGO;
         }
 
         Node nodeScript;
@@ -69,7 +69,7 @@ public class GameRecorder : MonoBehaviour
         if (count > 1) {
             for (int i = 0; i < count - 1; i++) {
                 nodeScript = m_listNodeGO[i].GetComponent<Node>();
-                nodeScript.m_anchorGO = (m_listNodeGO[i + 1]);
+                nodeScript.m_anchorGO = m_listNodeGO[i + 1];
             }
             nodeScript = m_listNodeGO[count - 1].GetComponent<Node>();
             nodeScript.m_anchorGO = m_gameScript.m_blueChargeScript.gameObject;

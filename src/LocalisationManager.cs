@@ -948,17 +948,16 @@ public class LocalisationManager : MonoBehaviour
 			// Paths resolve inside a Resources folder as <language folder>/Menu/<name>, with no
 			// file extension. Resources.Load returns null when no sprite exists at the path, which
 			// leaves the image with no sprite instead of raising an error.
-			var url = GetLanguageString() + "/Menu/achievementsHeading";
-			m_ImgAchievements.sprite = Resources.Load<Sprite>(url);
-			url = GetLanguageString() + "/Menu/loading";
-			m_ImgLoading.sprite = Resources.Load<Sprite>(url);
-			url = GetLanguageString() + "/Menu/placardTutorial";
-			// Both tutorial placards use the same loaded picture. The load runs once and the
-			// result is assigned to each.
-			m_ImgPlacardTut1.sprite = Resources.Load<Sprite>(url);
-			m_ImgPlacardTut2.sprite = Resources.Load<Sprite>(url);
-			url = GetLanguageString() + "/Menu/wheelOspin";
-			m_ImgwheelOspin.sprite = Resources.Load<Sprite>(url);
+			var path = GetLanguageString() + "/Menu/achievementsHeading";
+			m_ImgAchievements.sprite = Resources.Load<Sprite>(path);
+			path = GetLanguageString() + "/Menu/loading";
+			m_ImgLoading.sprite = Resources.Load<Sprite>(path);
+			path = GetLanguageString() + "/Menu/placardTutorial";
+			// Both tutorial placards load the same picture from one path.
+			m_ImgPlacardTut1.sprite = Resources.Load<Sprite>(path);
+			m_ImgPlacardTut2.sprite = Resources.Load<Sprite>(path);
+			path = GetLanguageString() + "/Menu/wheelOspin";
+			m_ImgwheelOspin.sprite = Resources.Load<Sprite>(path);
 		}
 	}
 }

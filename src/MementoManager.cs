@@ -237,14 +237,14 @@ public class MementoManager : MonoBehaviour
     void ShowCoin(int memento_num)
     {
         // The coin is a child named "coin" under each keepsake button.
-        GameObject comboGO = m_mementoScreen_GO.transform.Find("btn_memento_" + memento_num.ToString()+"/coin").gameObject;
-        comboGO.SetActive(true);
+        GameObject coinGO = m_mementoScreen_GO.transform.Find("btn_memento_" + memento_num.ToString()+"/coin").gameObject;
+        coinGO.SetActive(true);
     }
 
     void HideCoin(int memento_num)
     {
-        GameObject comboGO = m_mementoScreen_GO.transform.Find("btn_memento_" + memento_num.ToString() + "/coin").gameObject;
-        comboGO.SetActive(false);
+        GameObject coinGO = m_mementoScreen_GO.transform.Find("btn_memento_" + memento_num.ToString() + "/coin").gameObject;
+        coinGO.SetActive(false);
     }
     // END: Memento
 }

@@ -64,8 +64,8 @@ public class TutorialManager : MonoBehaviour {
         if (GameProgress.m_currentObjective <= 1) {
             // Sprites always come from the prequel folder, but prefabs only do so for levels -1
             // and 0 and come from the levels folder after that.
-            string fe_directory = "Tutorial/Prequel/";
-            string be_directory = GameProgress.m_currentLevel <= 0
+            string spriteDirectory = "Tutorial/Prequel/";
+            string prefabDirectory = GameProgress.m_currentLevel <= 0
                 ? "Prefabs/Tutorial/Prequel/" : "Prefabs/Tutorial/Levels/";
 
             // Levels with no case here show nothing, leave m_tutShown as it was and skip the
@@ -75,7 +75,7 @@ public class TutorialManager : MonoBehaviour {
                     // Each prequel level destroys the world canvas and text objects meant for the
                     // other one, so they can't both appear.
                     Destroy(m_canvasWorldTut2_GO);
-                    m_tutFullscreenImage.sprite = Resources.Load<Sprite>(fe_directory + "tut_attraction");
+                    m_tutFullscreenImage.sprite = Resources.Load<Sprite>(spriteDirectory + "tut_attraction");
                     m_tutFullscreen_GO.SetActive(true);
 
                     m_tutShown = true;
@@ -88,14 +88,14 @@ public class TutorialManager : MonoBehaviour {
                     break;
                 case 0: //region
                     Destroy(m_canvasWorldTut1_GO);
-                    m_tutFullscreenImage.sprite = Resources.Load<Sprite>(fe_directory + "tut_region");
+                    m_tutFullscreenImage.sprite = Resources.Load<Sprite>(spriteDirectory + "tut_region");
                     m_tutFullscreen_GO.SetActive(true);
                     // The region boxes are stored so that ManageRegions and the hide coroutines
                     // can reach them; those calls need level 0 to have run first.
                     m_tut_region_ver_GO = (GameObject)
-                        Instantiate(Resources.Load(be_directory + "tut_region_box_ver"));
+                        Instantiate(Resources.Load(prefabDirectory + "tut_region_box_ver"));
                     m_tut_region_hor_GO = (GameObject)
-                        Instantiate(Resources.Load(be_directory + "tut_region_box_hor"));
+                        Instantiate(Resources.Load(prefabDirectory + "tut_region_box_hor"));
                     m_animTutHor = m_tut_region_hor_GO.GetComponent<Animator>();
                     m_animTutVer = m_tut_region_ver_GO.GetComponent<Animator>();
                     
@@ -108,7 +108,7 @@ public class TutorialManager : MonoBehaviour {
                     Destroy(m_txtTutRepelDesc.gameObject);
                     break;
                 case 6: //insulator
-                    m_tut_GO = (GameObject)Instantiate(Resources.Load(be_directory + "tut_insulator"));
+                    m_tut_GO = (GameObject)Instantiate(Resources.Load(prefabDirectory + "tut_insulator"));
                     m_tutShown = true;
 
                     // The prefab must have a Canvas/txtTitle child with a Text component, or this
@@ -117,35 +117,35 @@ public class TutorialManager : MonoBehaviour {
                     txt_tut6.text = LocalisationManager.Instance.m_strTutInsulator;
                     break;
                 case 17: //charger and volts
-                    m_tut_GO = (GameObject)Instantiate(Resources.Load(be_directory + "tut_battery_volts"));
+                    m_tut_GO = (GameObject)Instantiate(Resources.Load(prefabDirectory + "tut_battery_volts"));
                     m_tutShown = true;
 
                     Text txt_tut17 = m_tut_GO.transform.FindChild("Canvas/txtTitle").gameObject.GetComponent<Text>();
                     txt_tut17.text = LocalisationManager.Instance.m_strTutBattery;
                     break;
                 case 23: //c conductor
-                    m_tut_GO = (GameObject)Instantiate(Resources.Load(be_directory + "tut_conductor_single"));
+                    m_tut_GO = (GameObject)Instantiate(Resources.Load(prefabDirectory + "tut_conductor_single"));
                     m_tutShown = true;
 
                     Text txt_tut23 = m_tut_GO.transform.FindChild("Canvas/txtTitle").gameObject.GetComponent<Text>();
                     txt_tut23.text = LocalisationManager.Instance.m_strTutConductor;
                     break;
                 case 39: //semiconductor
-                    m_tut_GO = (GameObject)Instantiate(Resources.Load(be_directory + "tut_semiconductor"));
+                    m_tut_GO = (GameObject)Instantiate(Resources.Load(prefabDirectory + "tut_semiconductor"));
                     m_tutShown = true;
 
                     Text txt_tut39 = m_tut_GO.transform.FindChild("Canvas/txtTitle").gameObject.GetComponent<Text>();
                     txt_tut39.text = LocalisationManager.Instance.m_strTutSemiconductor;
                     break;
                 case 46: //lonecharges
-                    m_tut_GO = (GameObject)Instantiate(Resources.Load(be_directory + "tut_lone_charge"));
+                    m_tut_GO = (GameObject)Instantiate(Resources.Load(prefabDirectory + "tut_lone_charge"));
                     m_tutShown = true;
 
                     Text txt_tut46 = m_tut_GO.transform.FindChild("Canvas/txtTitle").gameObject.GetComponent<Text>();
                     txt_tut46.text = LocalisationManager.Instance.m_strTutLonecharges;
                     break;
                 case 54: //faraday cage
-                    m_tut_GO = (GameObject)Instantiate(Resources.Load(be_directory + "tut_cage"));
+                    m_tut_GO = (GameObject)Instantiate(Resources.Load(prefabDirectory + "tut_cage"));
                     m_tutShown = true;
 
                     Text txt_tut = m_tut_GO.transform.FindChild("Canvas/txtTitle").gameObject.GetComponent<Text>();

@@ -131,7 +131,7 @@ public class Pulsar2 : MonoBehaviour
         if ((currentGO != null) && (nextGO != null))
         {
             Vector3 vDiff = nextGO.transform.position - currentGO.transform.position;
-            float angle = Mathf.Atan2(vDiff.y, vDiff.x) * 180 / Mathf.PI;
+            float angle = Mathf.Atan2(vDiff.y, vDiff.x) * Mathf.Rad2Deg;
             transform.eulerAngles = new Vector3(0, 0, angle);
         }
 
@@ -141,7 +141,7 @@ public class Pulsar2 : MonoBehaviour
         {            
             if ((segmentNumber == 1) && (null != currentGO) && (null != nextGO))
             {
-                // A first segment shorter than 0.1 s is hidden, so a pulse on a zero-length link
+                // A first segment shorter than 0.1 units is hidden, so a pulse on a zero-length link
                 // is not shown.
                 if (Vector3.Distance(currentGO.transform.position, nextGO.transform.position) < 0.1f)
                 {
@@ -196,7 +196,7 @@ public class Pulsar2 : MonoBehaviour
             Vector3 vDiff = nextGO.transform.position - currentGO.transform.position;
             // Atan2 gives radians, converted to degrees for the Z rotation, e.g. a link pointing
             // straight up gives 90.
-            float angle = Mathf.Atan2(vDiff.y, vDiff.x) * 180 / Mathf.PI;
+            float angle = Mathf.Atan2(vDiff.y, vDiff.x) * Mathf.Rad2Deg;
             transform.eulerAngles = new Vector3(0, 0, angle);
 
         }

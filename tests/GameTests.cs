@@ -14,7 +14,7 @@ public class GameTests
 	static bool Lit(int battery, int slot) { return Battery(battery).transform.Find("volts/" + slot).gameObject.activeSelf; }
 
 	[Fact]
-	public void G1_LevelStartFillsTheHudShowsTheTutorialAndSpawnsTheBatteries()
+	public void LevelStartFillsTheHudShowsTheTutorialAndSpawnsTheBatteries()
 	{
 		Play.StartGame(17, 1);
 		Assert.Equal("game", Application.loadedLevelName);
@@ -44,7 +44,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G2_PauseResumeSoundAndBackToTheMenu()
+	public void PauseResumeSoundAndBackToTheMenu()
 	{
 		Play.StartGame(3, 1);
 		Hud.OnPauseClick();
@@ -77,7 +77,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G3_WinSavesProgressAddsStarsAndCoinsAndAsksForAReview()
+	public void WinSavesProgressAddsStarsAndCoinsAndAsksForAReview()
 	{
 		Play.StartGame(5, 1);
 		int scores = PlayGameServices.Scores.Count;
@@ -114,7 +114,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G3_NextLevelReturnsToTheLevelMap()
+	public void NextLevelReturnsToTheLevelMap()
 	{
 		Play.StartGame(20, 1);
 		Hud.ShowScoreboardWon(1);
@@ -129,7 +129,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G4_LossShowsThePictureOfItsCause()
+	public void LossShowsThePictureOfItsCause()
 	{
 		Play.StartGame(9, 1);
 		Hud.ShowScoreboardLost(1, (int)Game.ScoreBoard_Enemy.INSULATOR);
@@ -142,7 +142,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G5_ContinueAfterALossRestoresTheRecordedChain()
+	public void ContinueAfterALossRestoresTheRecordedChain()
 	{
 		Play.StartGame(9, 1);
 		Charge red = Game.m_redChargeScript;
@@ -167,7 +167,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G5_NoContinueLosesTheGame()
+	public void NoContinueLosesTheGame()
 	{
 		Play.StartGame(9, 1);
 		Game.m_lostCharge = 2;
@@ -181,7 +181,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G6_VideoHintAndChargeAddOneEachAndNeedANetwork()
+	public void VideoHintAndChargeAddOneEachAndNeedANetwork()
 	{
 		Play.StartGame(9, 1);
 		Hud.ShowVideoHint();
@@ -212,7 +212,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G7_HudFollowsStarsTimerHintsChargerAndHides()
+	public void HudFollowsStarsTimerHintsChargerAndHides()
 	{
 		Play.StartGame(20, 3);
 		Assert.Equal("StarHUD/redBlueStarFill", Hud.m_hudStar2_GO.GetComponent<Image>().overrideSprite.name);
@@ -244,7 +244,7 @@ public class GamePieceTests
 	static Game Game { get { return Play.Get<Game>(); } }
 
 	[Fact]
-	public void G8_LevelTutorialBlocksBatteriesUntilOk()
+	public void LevelTutorialBlocksBatteriesUntilOk()
 	{
 		Play.StartGame(6, 1);
 		TutorialManager tutorial = Game.m_tutorialManager;
@@ -261,7 +261,7 @@ public class GamePieceTests
 	}
 
 	[Fact]
-	public void G8_FullscreenTutorialAndRegionBoxesOnLevelZero()
+	public void FullscreenTutorialAndRegionBoxesOnLevelZero()
 	{
 		Play.Start("menu");
 		Play.Get<Menu>().OnLevelClicked(0);
@@ -288,7 +288,7 @@ public class GamePieceTests
 	}
 
 	[Fact]
-	public void G9_BatteryLosesAVoltPerUseDiesAndRechargesFromDeath()
+	public void BatteryLosesAVoltPerUseDiesAndRechargesFromDeath()
 	{
 		Play.StartGame(9, 1);
 		Play.Wait(2.5f);
@@ -327,7 +327,7 @@ public class GamePieceTests
 	static void StartCoroutineOn(MonoBehaviour owner, System.Collections.IEnumerator routine) { owner.StartCoroutine(routine); }
 
 	[Fact]
-	public void G10_BlockersSitBetweenTheirCellsAndBlockThem()
+	public void BlockersSitBetweenTheirCellsAndBlockThem()
 	{
 		Play.StartGame(33, 1);
 		Driver.Execute("new Blocker2 2 3 2 4");
@@ -343,7 +343,7 @@ public class GamePieceTests
 	}
 
 	[Fact]
-	public void G11_PulsesWalkTheChainUntilTheGameIsWon()
+	public void PulsesWalkTheChainUntilTheGameIsWon()
 	{
 		Play.StartGame(3, 1);
 		Assert.DoesNotContain("Pulsar2", Host.Objects.Select(go => go.name));
@@ -367,7 +367,7 @@ public class GamePieceTests
 	}
 
 	[Fact]
-	public void G12_InGamePurchasesGoThroughBilling()
+	public void InGamePurchasesGoThroughBilling()
 	{
 		Play.StartGame(9, 1);
 		GoogleIAB.RecordSku("hints_5", "USD", 990000);
@@ -385,7 +385,7 @@ public class GamePieceTests
 	}
 
 	[Fact]
-	public void G13_SoundsKeepTheirCoolDownsAndGates()
+	public void SoundsKeepTheirCoolDownsAndGates()
 	{
 		Play.StartGame(9, 1);
 		AudioManagerIngame audio = AudioManagerIngame.Instance;
@@ -417,7 +417,7 @@ public class GamePieceTests
 	}
 
 	[Fact]
-	public void G14_BackKeyClosesVideoDialogsThenLeavesTheScoreboardElsePauses()
+	public void BackKeyClosesVideoDialogsThenLeavesTheScoreboardElsePauses()
 	{
 		Play.StartGame(9, 1);
 		Hud.ShowVideoCharge();
@@ -445,7 +445,7 @@ public class GamePieceTests
 public class EditorTests
 {
 	[Fact]
-	public void E1_PiecesArePlacedOnTheGridWithPathsAndScale()
+	public void PiecesArePlacedOnTheGridWithPathsAndScale()
 	{
 		Play.Start("editor");
 		InsVaryEditor insulator = Play.Get<InsVaryEditor>();
@@ -475,7 +475,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void E2_NodeEditorMarkersFollowTheAngleAndTheStringIsColouredByLength()
+	public void NodeEditorMarkersFollowTheAngleAndTheStringIsColouredByLength()
 	{
 		Play.Start("editor");
 		NodeEditor node = Play.Get<NodeEditor>();
@@ -502,7 +502,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void E3_ClickBoxParticleLayerAndABatteryWithoutVolts()
+	public void ClickBoxParticleLayerAndABatteryWithoutVolts()
 	{
 		Play.Start("editor");
 		Assert.Equal("Click Here", GUI.LastText);

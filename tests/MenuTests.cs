@@ -7,7 +7,7 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void M1_FirstRunWritesFreshProgressAndALaterRunCountsRuns()
+	public void FirstRunWritesFreshProgressAndALaterRunCountsRuns()
 	{
 		string file = System.IO.Path.GetTempFileName();
 		System.IO.File.Delete(file);
@@ -40,7 +40,7 @@ public class MenuJobTests
 	static Menu Menu { get { return Play.Get<Menu>(); } }
 
 	[Fact]
-	public void M2_LanguageFillsLabelsAtStartSwitchesAtOnceAndIsSavedOnClose()
+	public void LanguageFillsLabelsAtStartSwitchesAtOnceAndIsSavedOnClose()
 	{
 		string file = System.IO.Path.GetTempFileName();
 		System.IO.File.Delete(file);
@@ -66,7 +66,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void M3_NavigatesFromStartToLevelsAndBackWithDotsTilesAndCharges()
+	public void NavigatesFromStartToLevelsAndBackWithDotsTilesAndCharges()
 	{
 		Play.Start("menu");
 		Menu.OnStartClick();
@@ -107,7 +107,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void M4_LevelMapShowsUnlockedLevelsWhiteThreadsAndTrophies()
+	public void LevelMapShowsUnlockedLevelsWhiteThreadsAndTrophies()
 	{
 		Play.Start("menu");
 		for (int objective = 1; objective <= 3; objective++)
@@ -132,7 +132,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void M5_ChoosesAnObjectiveAndStartsTheLevel()
+	public void ChoosesAnObjectiveAndStartsTheLevel()
 	{
 		Play.Start("menu");
 		Play.Progress.SetLocationsUnlocked(2);
@@ -160,7 +160,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void M5_TutorialButtonStartsTheTutorialLevelInHintsMode()
+	public void TutorialButtonStartsTheTutorialLevelInHintsMode()
 	{
 		Play.Start("menu");
 		Menu.OnLevelClicked(-1);
@@ -172,7 +172,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void M6_SettingsTurnSoundOffShowCreditsAndResetKeepsSoundSettings()
+	public void SettingsTurnSoundOffShowCreditsAndResetKeepsSoundSettings()
 	{
 		Play.Start("menu");
 		Menu.OnSettingsClick();
@@ -207,7 +207,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void M7_CustomisationPicksPacksForBothChargesAndRestoresDefaults()
+	public void CustomisationPicksPacksForBothChargesAndRestoresDefaults()
 	{
 		Play.Start("menu");
 		StoreScreen store = Play.Get<StoreScreen>();
@@ -231,7 +231,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void M8_UnlocksALevelSetWithCoins()
+	public void UnlocksALevelSetWithCoins()
 	{
 		Play.Start("menu");
 		Menu.OnLocationClick(1);
@@ -265,7 +265,7 @@ public class MenuOverlayTests
 	static Menu Menu { get { return Play.Get<Menu>(); } }
 
 	[Fact]
-	public void M9_SpinWheelOpensSpinsSavesTheRewardAndCancels()
+	public void SpinWheelOpensSpinsSavesTheRewardAndCancels()
 	{
 		Play.Start("menu");
 		SpinsManager spins = SpinsManager.Instance;
@@ -298,7 +298,7 @@ public class MenuOverlayTests
 	}
 
 	[Fact]
-	public void M10_GalleryShowsFoundPhotosCollectsAPhotoAndCloses()
+	public void GalleryShowsFoundPhotosCollectsAPhotoAndCloses()
 	{
 		Play.Start("menu");
 		Play.Progress.SetMementoStatus(1, 2);
@@ -332,7 +332,7 @@ public class MenuOverlayTests
 	}
 
 	[Fact]
-	public void M11_PendingTutorialPopupGivesCoinsAndStepsThroughItsTwoPages()
+	public void PendingTutorialPopupGivesCoinsAndStepsThroughItsTwoPages()
 	{
 		Play.Start("menu");
 		Play.Progress.SetTutorialStage(1);
@@ -354,7 +354,7 @@ public class MenuOverlayTests
 	}
 
 	[Fact]
-	public void M11_NewLocationPopupIsClearedByYesAndTheQuitPopupQuits()
+	public void NewLocationPopupIsClearedByYesAndTheQuitPopupQuits()
 	{
 		Play.Start("menu");
 		Play.Progress.SetNewLocationUnlocked(1);
@@ -377,7 +377,7 @@ public class MenuOverlayTests
 	}
 
 	[Fact]
-	public void M11_AddCoinsOnTheLockedPopupOpensTheStore()
+	public void AddCoinsOnTheLockedPopupOpensTheStore()
 	{
 		Play.Start("menu");
 		Menu.OnLocationClick(1);
@@ -395,7 +395,7 @@ public class MenuOverlayTests
 	}
 
 	[Fact]
-	public void M12_PurchasePagesShowPricesAndAnUnpaidPurchaseGrantsNothing()
+	public void PurchasePagesShowPricesAndAnUnpaidPurchaseGrantsNothing()
 	{
 		Play.Start("menu");
 		GoogleIAB.RecordSku("hints_3", "USD", 1990000);
@@ -431,7 +431,7 @@ public class MenuOverlayTests
 	}
 
 	[Fact]
-	public void M13_BackKeyOnTheMainPageAsksToQuitAndClosesThePopup()
+	public void BackKeyOnTheMainPageAsksToQuitAndClosesThePopup()
 	{
 		Play.Start("menu");
 		Host.ReleaseKey(KeyCode.Escape);

@@ -141,8 +141,8 @@ public class Pulsar2 : MonoBehaviour
         {            
             if ((segmentNumber == 1) && (null != currentGO) && (null != nextGO))
             {
-                // A first segment shorter than 0.1 units is hidden, so a pulse on a zero-length link
-                // is not shown.
+                // A first segment shorter than 0.1 units is hidden, so a pulse on a zero-length
+                // link is not shown.
                 if (Vector3.Distance(currentGO.transform.position, nextGO.transform.position) < 0.1f)
                 {
                     m_renderer.enabled = false;
